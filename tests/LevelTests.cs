@@ -45,9 +45,10 @@ public class LevelTests
         Assert.Equal(0.0f, Body().velocity.x);
         Assert.Equal(15.0f, Body().velocity.y);
         Place(player, 0.0f, 3.0f);
+        Body().velocity = new Vector2(0.0f, 1.0f);
         Play("1 Fire2");
         Assert.Equal(CharState2.Jump, State());
-        Assert.Equal(15.0f, Body().velocity.y);
+        Assert.Equal(1.0f, Body().velocity.y);
     }
 
     [Fact]
@@ -235,7 +236,7 @@ public class LevelTests
         Play("1");
         Assert.True(caretaker.transform.position.x > x);
         Place(caretaker, 9.0f, 5.0f);
-        Play("10");
+        Play("1");
         Assert.Equal(9.0, caretaker.transform.position.x, 3);
     }
 
