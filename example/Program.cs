@@ -102,8 +102,8 @@ public static class Program
             }
             if (shown is DestroyObject)
             {
-                text += " sprite " + string.Join(",", Enumerable.Range(0, 3).Select(i => shown.transform.GetChild(i).gameObject)
-                    .Where(s => s.activeSelf).Select(s => s.name));
+                text += " sprite " + string.Join(",", Enumerable.Range(0, 3)
+                    .Select(i => shown.transform.GetChild(i).gameObject).Where(s => s.activeSelf).Select(s => s.name));
             }
             Console.WriteLine(text);
         }
