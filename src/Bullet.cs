@@ -62,13 +62,13 @@ public class Bullet : MonoBehaviour
             direction = firstpos;
         }
         
-        sprite.flipX = direction.x < 0.0f;
+        sprite.flipX = direction.x < gameObject.transform.position.x;
     }
 
     private void OnTriggerEnter2D(Collider2D collider){
         Unit unit = collider.GetComponent<Unit>();
         // Enemy bullets pass through monsters; any other unit except the shooter stops the bullet.
-        if (unit && unit is Monster && Parent.tag != "Player")
+        if (unit && unit is Monster && (!Parent || Parent.tag != "Player"))
         {
             //do nothing
         }

@@ -187,7 +187,7 @@ public class Caretaker : Monster
     protected override void OnTriggerEnter2D(Collider2D collider)
     {
         Bullet bullet = collider.GetComponent<Bullet>();
-        if (bullet && bullet.Parent != gameObject && bullet.Parent.tag == "Player")
+        if (bullet && bullet.Parent && bullet.Parent != gameObject && bullet.Parent.tag == "Player")
         {
             ReceiveDamage();
         }

@@ -68,8 +68,8 @@ public class Character : Unit
         CheckGround();
         CheckLadder();
 
-        // Zero lives reloads the Game scene, restarting the level.
-        if (Lives == 0)
+        // Zero lives or fewer reloads the Game scene, restarting the level.
+        if (Lives <= 0)
         {
             SceneManager.LoadScene("Game");
         }
@@ -162,7 +162,6 @@ public class Character : Unit
         // Parent must be set before the bullet's Start runs, which reads Parent.tag to choose its
         // lifetime.
         newBullet.Parent = gameObject;
-        SoundManager.PlaySound("Fire");
     }
 
     public override void ReceiveDamage()
@@ -178,7 +177,7 @@ public class Character : Unit
     {
         Bullet bullet = collider.GetComponent<Bullet>();
         // Only bullets whose parent is tagged Enemy hurt the player.
-        if (bullet && bullet.Parent != gameObject && bullet.Parent.tag == "Enemy")
+        if (bullet && bullet.Parent && bullet.Parent != gameObject && bullet.Parent.tag == "Enemy")
         {
             ReceiveDamage();
         }

@@ -51,7 +51,7 @@ public class DestroyObject : Monster
             sprite2.SetActive(false);
             sprite3.SetActive(true);
         }
-        else if (Lives == 0)
+        else if (Lives <= 0)
         {
             Die();
         }

@@ -18,7 +18,7 @@ public class Monster : Unit
     {
         Bullet bullet = collider.GetComponent<Bullet>();
         // Player bullets damage this monster, and touching the player damages the player.
-        if (bullet && bullet.Parent != gameObject && bullet.Parent.tag == "Player")
+        if (bullet && bullet.Parent && bullet.Parent != gameObject && bullet.Parent.tag == "Player")
         {
             ReceiveDamage();
         }

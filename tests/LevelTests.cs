@@ -153,6 +153,15 @@ public class LevelTests
         Play("1");
         Assert.False(player);
         Assert.Equal(5, Find<Character>().Lives);
+        Character restarted = Find<Character>();
+        Monster monster = Find<Monster>();
+        Object.Instantiate(monster, monster.transform.position, monster.transform.rotation);
+        Play("1");
+        Play("1 Play");
+        restarted.Lives = 1;
+        Place(restarted, -6.0f);
+        Play("2");
+        Assert.False(restarted);
     }
 
     [Fact]
@@ -290,9 +299,16 @@ public class LevelTests
         Play("30");
         Assert.False(box.transform.GetChild(1).gameObject.activeSelf);
         Assert.True(box.transform.GetChild(2).gameObject.activeSelf);
+        DestroyObject spare = Object.Instantiate(box, new Vector3(-2.0f, 0.5f), box.transform.rotation);
         Shoot();
         Play("30");
         Assert.False(box);
+        Play("1 Horizontal=-1");
+        Shoot();
+        Bullet bullet = Find<Bullet>();
+        Object.Instantiate(bullet, bullet.transform.position, bullet.transform.rotation);
+        Play("30");
+        Assert.False(spare);
     }
 
     [Fact]
