@@ -6,7 +6,7 @@ public class Caretaker : Monster
     private Animator animator;
     private Rigidbody2D rbody;
 
-    private Unit unit1 = null;
+    private Unit biteTarget = null;
 
     private bool isLeftObjects;
     private bool isRightObjects;
@@ -49,7 +49,7 @@ public class Caretaker : Monster
     /// Starts at 100, at least the default rate of 10, so the first bite lands on the first frame
     /// the player is in reach.
     /// </summary>
-    private int c = 100;
+    private int framesSinceBite = 100;
 
  
     public int Lives
@@ -107,13 +107,13 @@ public class Caretaker : Monster
         // stops the count while paused.
         if (trueAttack && Time.timeScale != 0)
         {
-            c++;
-            if (c >= rate)
+            framesSinceBite++;
+            if (framesSinceBite >= rate)
             {
-                c = 0;
-                // unit1 is the last Unit that touched this trigger, kept fixed once it is a
+                framesSinceBite = 0;
+                // biteTarget is the last Unit that touched this trigger, kept fixed once it is a
                 // Character.
-                unit1.ReceiveDamage();
+                biteTarget.ReceiveDamage();
             }
         }
     }
@@ -194,9 +194,9 @@ public class Caretaker : Monster
 
         // Once a Character is stored it is kept, so the bite target does not switch to other
         // colliders.
-        if (!(unit1 is Character))
+        if (!(biteTarget is Character))
         {
-            unit1 = collider.GetComponent<Unit>();
+            biteTarget = collider.GetComponent<Unit>();
         }
 
         Unit monster = collider.GetComponent<Unit>();

@@ -14,7 +14,7 @@ public class Character : Unit
 
     private bool isGrounded = false;
     private bool isLadder;
-    private int com;
+    private int framesSinceShot;
 
     [SerializeField]
     private int lives = 5;
@@ -80,18 +80,18 @@ public class Character : Unit
         }
         // The shot cooldown counter grows by one per frame and is held just under 200, so reShoot
         // values above 200 would never allow a shot.
-        if (com < 200)
+        if (framesSinceShot < 200)
         {
-            com++;
+            framesSinceShot++;
         }
         else
         {
-            com = 198;
+            framesSinceShot = 198;
         }
-        if (Input.GetButtonDown("Fire1") && com >= reShoot && !isLadder)
+        if (Input.GetButtonDown("Fire1") && framesSinceShot >= reShoot && !isLadder)
         {
             Shoot();
-            com = 0;
+            framesSinceShot = 0;
         }
         if (Input.GetButton("Horizontal"))
             Run();

@@ -11,7 +11,7 @@ public class Pause : MonoBehaviour
     [SerializeField]
     private GameObject panelPause;
 
-    private bool k = true;
+    private bool isFirstFrame = true;
 
     [SerializeField]
     private GameObject player;
@@ -27,10 +27,10 @@ public class Pause : MonoBehaviour
     void Update()
     {
         // Runs once on the first frame, so the game starts paused with the menu showing.
-        if (k)
+        if (isFirstFrame)
         {
-            isPaused = k;
-            k = false;
+            isPaused = isFirstFrame;
+            isFirstFrame = false;
         }
 
         if (Input.GetKeyDown(pauseButton))

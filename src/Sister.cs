@@ -5,7 +5,7 @@ public class Sister : Monster
     [SerializeField]
     private int lives = 3;
 
-    private int c;
+    private int framesSinceShot;
     
 
     public int Lives
@@ -69,11 +69,11 @@ public class Sister : Monster
         if (isAttack && Time.timeScale != 0)
         {
             State1 = CharState1.Shoot;
-            c++;
-            // Uses ==, so c must start below rate or no shot is ever fired.
-            if (c == rate)
+            framesSinceShot++;
+            // Uses ==, so framesSinceShot must start below rate or no shot is ever fired.
+            if (framesSinceShot == rate)
             {
-                c = 0;
+                framesSinceShot = 0;
                 Shoot();
             }
         }
