@@ -170,13 +170,13 @@ public class Caretaker : Monster
 
         // A side counts as blocked when its fall check finds no ground or its wall check finds
         // ground.
-        isRightObjects = !Physics2D.OverlapCircle((Vector2)fallCheckRight.position, 0.1f, whatIsGround)
-                        || Physics2D.OverlapCircle((Vector2)wallCheckRight.position, 0.1f, whatIsGround);
-        isLeftObjects = !Physics2D.OverlapCircle((Vector2)fallCheckLeft.position, 0.1f, whatIsGround)
-                        || Physics2D.OverlapCircle((Vector2)wallCheckLeft.position, 0.1f, whatIsGround);
+        isRightObjects = !Physics2D.OverlapCircle(fallCheckRight.position, 0.1f, whatIsGround)
+                        || Physics2D.OverlapCircle(wallCheckRight.position, 0.1f, whatIsGround);
+        isLeftObjects = !Physics2D.OverlapCircle(fallCheckLeft.position, 0.1f, whatIsGround)
+                        || Physics2D.OverlapCircle(wallCheckLeft.position, 0.1f, whatIsGround);
 
-        isFall = !Physics2D.OverlapCircle((Vector2)fallCheckLeft.position, 0.1f, whatIsGround)
-                 && !Physics2D.OverlapCircle((Vector2)fallCheckRight.position, 0.1f, whatIsGround);
+        isFall = !Physics2D.OverlapCircle(fallCheckLeft.position, 0.1f, whatIsGround)
+                 && !Physics2D.OverlapCircle(fallCheckRight.position, 0.1f, whatIsGround);
 
         // Only an unhurt enemy reads the zone; once damaged, isAttack stays at whatever was last
         // set.
@@ -213,13 +213,12 @@ public class Caretaker : Monster
     private void onAttack()
     {
         State = CharState.Attack;
-        Vector3 position = target.position;
         // Chase straight at the target only when neither side is blocked; otherwise fall back to
         // patrol movement.
         if (!isRightObjects && !isLeftObjects)
         {
         transform.position =
-            Vector3.MoveTowards(transform.position, position, speed*Time.deltaTime);
+            Vector3.MoveTowards(transform.position, target.position, speed*Time.deltaTime);
         }
         else
         {

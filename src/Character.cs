@@ -1,4 +1,3 @@
-using System.Security.Cryptography.X509Certificates;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -153,7 +152,7 @@ public class Character : Unit
 
         Vector3 position = transform.position;
 
-        Bullet newBullet = Instantiate(bullet, position, bullet.transform.rotation) as Bullet;
+        Bullet newBullet = Instantiate(bullet, position, bullet.transform.rotation);
 
         // The target sits 100 units ahead in the facing direction; flipX true means facing left.
         position.x += 100.0f * (!sprite.flipX ? 1.0f : - 1.0f);
@@ -185,7 +184,7 @@ public class Character : Unit
 
     private void CheckGround()
     {
-        isGrounded = Physics2D.OverlapCircle((Vector2)groundCheck.position, 0.1f, whatIsGround);
+        isGrounded = Physics2D.OverlapCircle(groundCheck.position, 0.1f, whatIsGround);
         if (!isGrounded)
         {
             State2 = CharState2.Jump;
@@ -197,6 +196,6 @@ public class Character : Unit
     private void CheckLadder()
     {
         // Uses the same ground check point, so the ladder counts only where the feet overlap it.
-        isLadder = Physics2D.OverlapCircle((Vector2) groundCheck.position, 0.1f, whatIsLadder);
+        isLadder = Physics2D.OverlapCircle(groundCheck.position, 0.1f, whatIsLadder);
     }
 }

@@ -96,8 +96,7 @@ public class Sister : Monster
     private void Shoot()
     {
         SoundManager.PlaySound("Throw");
-        Vector3 position = transform.position;
-        Bullet newBullet = Instantiate(bullet, position, bullet.transform.rotation) as Bullet;
+        Bullet newBullet = Instantiate(bullet, transform.position, bullet.transform.rotation);
         newBullet.Parent = gameObject;
         // The bullet aims at the target's position at the moment of the throw and then returns to
         // its spawn point.
