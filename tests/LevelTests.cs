@@ -1,4 +1,4 @@
-// The jobs of ../shared/JOBS.md and the rules they rest on, played on the level that example/ builds,
+// The platformer's rules, each played on the level that example/ builds,
 // through the host's own input lines and the engine stand-in's frame step.
 using System;
 using System.IO;
