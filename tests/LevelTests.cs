@@ -152,8 +152,8 @@ public class LevelTests
         player.Lives = 0;
         Play("1");
         Assert.False(player);
-        Assert.Equal(5, Find<Character>().Lives);
         Character restarted = Find<Character>();
+        Assert.Equal(5, restarted.Lives);
         Monster monster = Find<Monster>();
         Object.Instantiate(monster, monster.transform.position, monster.transform.rotation);
         Play("1");
